@@ -22,7 +22,7 @@ namespace CheckBoxRegion
         {
             // Fixed 22 by 22 box; painting insets the fill 1 pixel on each side, leaving a 20 by
             // 20 square.
-            this.Size = new System.Drawing.Size(22, 22);
+            this.Size = new Size(22, 22);
         }
 
         public CheckBoxCanvas(CheckBoxCanvas region)
